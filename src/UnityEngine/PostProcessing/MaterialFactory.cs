@@ -1,0 +1,54 @@
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.PostProcessing
+{
+    /// <summary>
+    /// Caches one material per shader name. Dispose destroys every cached material and empties the
+    /// cache, so materials returned by Get must not be used after that.
+    /// </summary>
+    public sealed class MaterialFactory : IDisposable
+    {
+        Dictionary<string, Material> m_Materials;
+
+        public MaterialFactory()
+        {
+            m_Materials = new Dictionary<string, Material>();
+        }
+
+        public Material Get(string shaderName)
+        {
+            Material material;
+
+            // Shader.Find runs only on the first request for a name. Later calls return the same
+            // Material instance.
+            if (!m_Materials.TryGetValue(shaderName, out material))
+            {
+                var shader = Shader.Find(shaderName);
+
+                if (shader == null)
+                    throw new ArgumentException(string.Format("Shader not found ({0})", shaderName));
+
+                // The name keeps only the text after the last "/", e.g. "Hidden/Foo" gives "PostFX
+                // - Foo". With no "/", LastIndexOf returns -1 and the whole name is kept.
+                material = new Material(shader)
+                {
+                    name = string.Format("PostFX - {0}", shaderName.Substring(shaderName.LastIndexOf("/") + 1)),
+                    hideFlags = HideFlags.DontSave
+                };
+
+                m_Materials.Add(shaderName, material);
+            }
+
+            return material;
+        }
+
+        public void Dispose()
+        {
+            foreach (var material in m_Materials)
+                GraphicsUtils.Destroy(material.Value);
+
+            m_Materials.Clear();
+        }
+    }
+}
