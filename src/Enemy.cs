@@ -16,8 +16,8 @@ public class Enemy : MonoBehaviour
         // Needs an object named "CubeTest" in the scene.
         player = GameObject.Find("CubeTest");
         target = player.transform;
-        // Integer Random.Range excludes the upper bound, so topdown is -1 or 0, never 1.
-        topdown = Random.Range(-1, 1);
+        // Integer Random.Range excludes the upper bound, so topdown is -1, 0 or 1.
+        topdown = Random.Range(-1, 2);
         rb = this.GetComponent<Rigidbody>();
         fly = true;
     }

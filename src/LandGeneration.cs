@@ -218,27 +218,27 @@ public class LandGeneration : MonoBehaviour
         switch (intron)
         {
             case "Flatlands":
-                return Flatlands[Random.Range(0, Flatlands.Length-1)];
+                return Flatlands[Random.Range(0, Flatlands.Length)];
             case "SmoothHill":
-                return SmoothHill[Random.Range(0, SmoothHill.Length-1)];
+                return SmoothHill[Random.Range(0, SmoothHill.Length)];
             case "SteepHill":
-                return SteepHill[Random.Range(0, SteepHill.Length-1)];
+                return SteepHill[Random.Range(0, SteepHill.Length)];
             case "MountainLow":
-                return MountainLow[Random.Range(0, MountainLow.Length-1)];
+                return MountainLow[Random.Range(0, MountainLow.Length)];
             case "MountainMid":
-                return MountainMid[Random.Range(0, MountainMid.Length-1)];
+                return MountainMid[Random.Range(0, MountainMid.Length)];
             case "MountainTop":
-                return MountainTop[Random.Range(0, MountainTop.Length-1)];
+                return MountainTop[Random.Range(0, MountainTop.Length)];
             case "MountainFat":
-                return MountainFat[Random.Range(0, MountainFat.Length-1)];
+                return MountainFat[Random.Range(0, MountainFat.Length)];
             case "SingleTree":
-                return SingleTree[Random.Range(0, SingleTree.Length-1)];
+                return SingleTree[Random.Range(0, SingleTree.Length)];
             case "Trees":
-                return Trees[Random.Range(0, Trees.Length-1)];
+                return Trees[Random.Range(0, Trees.Length)];
             case "Woods":
-                return Woods[Random.Range(0, Woods.Length-1)];
+                return Woods[Random.Range(0, Woods.Length)];
             case "Valley":
-                return Valley[Random.Range(0, Valley.Length-1)];
+                return Valley[Random.Range(0, Valley.Length)];
             default:
                 // Unknown names fall back to "Valley".
                 return "Valley";

@@ -55,7 +55,7 @@ public class playerController : MonoBehaviour
 		rb.AddRelativeForce(0, 0, tempo1, ForceMode.Impulse);
 		// DeltaAngle(-90, x) maps level flight to 90, nose down toward 180 and nose up toward 0.
 		angle = Mathf.DeltaAngle(-90, this.transform.rotation.eulerAngles.x);
-		if (angle < 90)
+		if (angle <= 90)
 		{
 			// Climbing or level bleeds idle speed by 0.1 per step, never below zero.
 			ruhetempo = Mathf.Clamp(ruhetempo - 0.1f, 0, 50);
