@@ -1,0 +1,90 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+
+public class EnemyTests
+{
+    [Fact]
+    public void TopdownTakesAllThreeValuesOverSeeds()
+    {
+        var seen = new HashSet<int>();
+        for (int seed = 0; seed < 20; seed++)
+        {
+            Program.Build(seed);
+            Program.Frame("");
+            seen.Add(Math.Sign(GameObject.Find("Enemy").transform.position.y - 20));
+        }
+        Assert.Equal(new[] { -1, 0, 1 }, seen.OrderBy(s => s));
+    }
+
+    [Fact]
+    public void EnemyHeadsForTheTargetVeersOnceThenHeadsForTheOrigin()
+    {
+        // Seed 5 gives topdown 0, so the enemy aims at the target itself.
+        Program.Build(5);
+        var enemy = GameObject.Find("Enemy").transform;
+        var target = GameObject.Find("CubeTest").transform.position;
+        while (Vector3.Distance(target, enemy.position) >= 5)
+        {
+            float gap = Vector3.Distance(target, enemy.position);
+            Program.Frame("");
+            Assert.Equal(gap - 0.2f, Vector3.Distance(target, enemy.position), 3);
+        }
+        var veer = target + new Vector3(-30, 0, 0);
+        float before = Vector3.Distance(veer, enemy.position);
+        Program.Frame("");
+        Assert.Equal(before - 0.2f, Vector3.Distance(veer, enemy.position), 3);
+        var origin = new Vector3(0, 0, 0);
+        for (int i = 0; i < 3; i++)
+        {
+            before = Vector3.Distance(origin, enemy.position);
+            Program.Frame("");
+            Assert.Equal(before - 0.2f, Vector3.Distance(origin, enemy.position), 3);
+        }
+    }
+
+    [Fact]
+    public void ParticleHitsCostOneEachExceptFromEnemiesAndDeathTakesTheHierarchy()
+    {
+        Program.Build(1);
+        var target = GameObject.Find("CubeTest");
+        var part = Scene.Template("Turret");
+        var health = part.AddComponent<EnemyHealth>();
+        health.maxHealth = 2;
+        health.dmgPerPartModifier = 0.3f;
+        var turret = Object.Instantiate(part, target.transform);
+        Program.Frame("");
+        for (int i = 0; i < 3; i++)
+            turret.SendMessage("OnParticleCollision", GameObject.Find("Enemy"));
+        turret.SendMessage("OnParticleCollision", GameObject.Find("Gun"));
+        Program.Frame("");
+        Assert.True(target);
+        turret.SendMessage("OnParticleCollision", GameObject.Find("Gun"));
+        Program.Frame("");
+        Assert.False(target);
+        Assert.False(turret);
+    }
+
+    [Fact]
+    public void PlaneIsPulledTowardThePlayersHeight()
+    {
+        Program.Build(1);
+        Play.Frames(50);
+        Assert.InRange(GameObject.Find("EnemyPlane").transform.position.y, 20, 29);
+    }
+
+    [Fact]
+    public void TowerTurnsToFaceThePlayer()
+    {
+        Program.Build(1);
+        var tower = GameObject.Find("Tower").transform;
+        Program.Frame("");
+        // At most 40 radians a second: 0.8 of the 1.15 radians between its start and the player.
+        Assert.Equal(2 * Math.Sin(0.4), Vector3.Distance(Vector3.forward, tower.forward), 3);
+        Program.Frame("");
+        Play.Near(Play.Direction(tower.position, GameObject.Find("CubePlayer").transform.position), tower.forward);
+    }
+}
