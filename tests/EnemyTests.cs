@@ -14,10 +14,22 @@ public class EnemyTests
         for (int seed = 0; seed < 20; seed++)
         {
             Program.Build(seed);
+            var enemy = GameObject.Find("Enemy").transform;
+            var start = enemy.position;
             Program.Frame("");
-            seen.Add(Math.Sign(GameObject.Find("Enemy").transform.position.y - 20));
+            int topdown = Math.Sign(enemy.position.y - start.y);
+            seen.Add(topdown);
+            var aim = GameObject.Find("CubeTest").transform.position + new Vector3(0, topdown * 10, 0);
+            Play.Near(start + Play.Direction(start, aim) * 0.2f, enemy.position, 0.001f);
         }
         Assert.Equal(new[] { -1, 0, 1 }, seen.OrderBy(s => s));
+    }
+
+    static void MovesToward(Transform enemy, Vector3 aim)
+    {
+        var before = enemy.position;
+        Program.Frame("");
+        Play.Near(before + Play.Direction(before, aim) * 0.2f, enemy.position, 0.001f);
     }
 
     [Fact]
@@ -28,22 +40,10 @@ public class EnemyTests
         var enemy = GameObject.Find("Enemy").transform;
         var target = GameObject.Find("CubeTest").transform.position;
         while (Vector3.Distance(target, enemy.position) >= 5)
-        {
-            float gap = Vector3.Distance(target, enemy.position);
-            Program.Frame("");
-            Assert.Equal(gap - 0.2f, Vector3.Distance(target, enemy.position), 3);
-        }
-        var veer = target + new Vector3(-30, 0, 0);
-        float before = Vector3.Distance(veer, enemy.position);
-        Program.Frame("");
-        Assert.Equal(before - 0.2f, Vector3.Distance(veer, enemy.position), 3);
-        var origin = new Vector3(0, 0, 0);
+            MovesToward(enemy, target);
+        MovesToward(enemy, target + new Vector3(-30, 0, 0));
         for (int i = 0; i < 3; i++)
-        {
-            before = Vector3.Distance(origin, enemy.position);
-            Program.Frame("");
-            Assert.Equal(before - 0.2f, Vector3.Distance(origin, enemy.position), 3);
-        }
+            MovesToward(enemy, new Vector3(0, 0, 0));
     }
 
     [Fact]

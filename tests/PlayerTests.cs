@@ -74,12 +74,17 @@ public class GunTests
     public void MachineGunStreamsWhileHeldAndStopsOnRelease()
     {
         Program.Build(1);
-        Play.Frames(16, "Joystick1Button0");
+        var shown = new List<string>();
+        for (int i = 0; i < 35; i++)
+        {
+            Program.Frame("Joystick1Button0");
+            shown.Add(Texts);
+        }
         Assert.Equal(10, Particles.emission.rateOverTimeMultiplier);
-        Assert.Equal("Weapon: MG, Ammo: 50", Texts);
-        Play.Frames(1, "Joystick1Button0");
+        // One ammo each 17 frames held: the text shows it a frame later.
+        Assert.Equal(new[] { 17, 34 }, Enumerable.Range(1, 34).Where(i => shown[i] != shown[i - 1]));
+        Assert.Equal("Weapon: MG, Ammo: 48", shown.Last());
         Program.Frame("");
-        Assert.Equal("Weapon: MG, Ammo: 49", Texts);
         Assert.Equal(0, Particles.emission.rateOverTimeMultiplier);
         Assert.Equal(new[] { "shooting" }, Play.Get<Animator>("Gun").triggers);
     }
