@@ -10,10 +10,9 @@ namespace UnityEngine
     {
         internal Vector3 localPosition;
         internal NQuaternion localRotation = NQuaternion.Identity;
-        internal Transform parentTransform;
         internal List<Transform> children = new List<Transform>();
 
-        public Transform parent => parentTransform;
+        public Transform parent { get; internal set; }
         public Transform root => parent == null ? this : parent.root;
 
         public Vector3 position

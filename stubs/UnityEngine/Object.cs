@@ -47,7 +47,7 @@ namespace UnityEngine
                     behaviour.started = false;
                 clone.components.Add(copy);
             }
-            clone.transform.parentTransform = parent;
+            clone.transform.parent = parent;
             clone.transform.children = new List<Transform>();
             parent?.children.Add(clone.transform);
             Scene.Add(clone);
