@@ -151,21 +151,21 @@ public class Gun : MonoBehaviour
                     new ParticleSystem.Burst(0.5f, (float) (shootingRate[currentWeapon] * 3))
                 });
                 ps.time = 0;
-                ammo[currentWeapon] -= shootingRate[currentWeapon];
+                ammo[currentWeapon] = Mathf.Max(0, ammo[currentWeapon] - shootingRate[currentWeapon]);
             }
             // shoot rocket if rocket
             else if (currentWeapon == 3)
             {
                 // The rocket mesh must carry ShootRocket. Each shot costs 10 ammo.
                 weaponMeshs[currentWeapon].GetComponent<ShootRocket>().shoot();
-                ammo[currentWeapon] -= 10;
+                ammo[currentWeapon] = Mathf.Max(0, ammo[currentWeapon] - 10);
             }
             // continous stream
             else if (currentWeapon == 4)
             {
-                // Duration can only be set while the system is stopped. The flame fires three
-                // bursts of 20 within 0.1 s.
-                ps.Stop();
+                // Duration can only be set while the system is stopped with no live particles, so
+                // the stop clears them. The flame fires three bursts of 20 within 0.1 s.
+                ps.Stop(true, ParticleSystemStopBehavior.StopEmittingAndClear);
                 var main = ps.main;
                 main.duration = 0.2f;
                 main.startLifetime = 1f;
@@ -199,8 +199,8 @@ public class Gun : MonoBehaviour
             }
         }
 
-        // disable stream if let go or no more ammo
-        else if (Input.GetKeyUp(KeyCode.Joystick1Button0) || ammo[currentWeapon]<=0)
+        // disable stream if let go or no more ammo; the shotgun's burst stays until it has fired at 0.5 s
+        else if (currentWeapon == 2 ? ps.time >= 0.5f : (Input.GetKeyUp(KeyCode.Joystick1Button0) || ammo[currentWeapon]<=0))
         {
             particleStop();
         }
@@ -235,7 +235,7 @@ public class Gun : MonoBehaviour
         {
             // Restores the flame's idle settings: duration 5, lifetime 5, no bursts. The system is
             // restarted so later shots only change bursts.
-            ps.Stop();
+            ps.Stop(true, ParticleSystemStopBehavior.StopEmittingAndClear);
             var main = ps.main;
             main.duration = 5f;
             main.startLifetime = 5f;

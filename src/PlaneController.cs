@@ -16,8 +16,8 @@ public class PlaneController : MonoBehaviour
         rb.AddRelativeForce(Vector3.up * horiSpeed);
     }
 
-    // Update is called once per frame
-    void Update()
+    // FixedUpdate is called at a fixed interval
+    void FixedUpdate()
     {
         
         Vector3 flyingHeight = transform.position;

@@ -25,18 +25,17 @@ public class playerController : MonoBehaviour
 	// Update is called once per frame
 	void Update()
 	{
-
-	}
-
-	// FixedUpdate is called at a fixed interval
-	void FixedUpdate()
-	{
-		// Überrollen
+		// Überrollen: a key-down lasts one frame, so it is read here and not in FixedUpdate
 		if (Input.GetKeyDown(KeyCode.Joystick1Button1))
 		{
 			anim.SetTrigger("fassRolle");
 			
 		}
+	}
+
+	// FixedUpdate is called at a fixed interval
+	void FixedUpdate()
+	{
 		Quaternion rotation = this.transform.rotation;
 
 		//Y-Achsen Drehung

@@ -98,6 +98,9 @@ public class GunTests
         Assert.Equal(new[] { (0.5f, 15f) }, Particles.emission.bursts.Select(b => (b.time, b.count)));
         Program.Frame("");
         Assert.Equal("Weapon: Shotgun, Ammo: 95", Texts);
+        // A quick tap keeps its burst until the system's time has passed it.
+        Assert.Single(Particles.emission.bursts);
+        Play.Frames(25);
         Assert.Empty(Particles.emission.bursts);
         Press("Joystick1Button5");
         Press("Joystick1Button5");

@@ -66,6 +66,8 @@ namespace UnityEngine
 
     public enum ForceMode { Force, Acceleration, Impulse }
 
+    public enum ParticleSystemStopBehavior { StopEmittingAndClear, StopEmitting }
+
     public class Rigidbody : Component
     {
         const float mass = 1;
@@ -120,6 +122,16 @@ namespace UnityEngine
         public void Play() => isPlaying = true;
 
         public void Stop() => isPlaying = false;
+
+        // No particles are simulated, so there are none to clear.
+        public void Stop(bool withChildren, ParticleSystemStopBehavior stopBehavior) => Stop();
+
+        // Host side: a playing system's playback time runs on and loops at its duration.
+        internal void Step()
+        {
+            if (isPlaying)
+                time = (time + Time.deltaTime) % duration;
+        }
 
         public struct EmissionModule
         {

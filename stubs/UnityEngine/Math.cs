@@ -126,6 +126,8 @@ namespace UnityEngine
 
         public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
 
+        public static int Max(int a, int b) => Math.Max(a, b);
+
         // The shortest signed turn from current to target, in -180..180.
         public static float DeltaAngle(float current, float target)
         {

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine, host side: the scene's live objects and the frame loop.
-// A frame: Start for new behaviours, FixedUpdate, the physics step, Update, then what was destroyed goes.
+// A frame: Start for new behaviours, FixedUpdate, the physics step, Update, the particle systems' time, then what
+// was destroyed goes.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -46,6 +47,8 @@ namespace UnityEngine
             Collide();
             foreach (var behaviour in Behaviours().Where(b => b.started))
                 Send(behaviour, "Update");
+            foreach (var system in Active().OfType<ParticleSystem>().ToList())
+                system.Step();
             while (doomed.Count > 0)
             {
                 var obj = doomed[0];
