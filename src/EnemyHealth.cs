@@ -37,7 +37,7 @@ public class EnemyHealth : MonoBehaviour
         {
             // A bullet counts as 20 particle hits, rounded up: a modifier of 0.33 gives ceil(6.6)
             // = 7.
-            changeHealth(Mathf.CeilToInt((float)dmgPerPartModifier * 20));
+            changeHealth(Mathf.CeilToInt(dmgPerPartModifier * 20));
             Object.Instantiate(Resources.Load("ExplBuilding"), transform.position + new Vector3(0, 15, 0), Quaternion.Euler(0, 0, 0));
             Destroy(coll.gameObject);
         }
@@ -50,7 +50,7 @@ public class EnemyHealth : MonoBehaviour
             return;
         }
         // Each particle collision costs ceil(modifier), e.g. 0.5 gives 1.
-        changeHealth(Mathf.CeilToInt((float)dmgPerPartModifier * 1));
+        changeHealth(Mathf.CeilToInt(dmgPerPartModifier));
     }
     
 

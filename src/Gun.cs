@@ -138,7 +138,7 @@ public class Gun : MonoBehaviour
             {
                 // The MG emits 10 particles per second while held. Ammo is charged in the hold
                 // block below.
-                emission.rateOverTimeMultiplier = (float) shootingRate[currentWeapon];
+                emission.rateOverTimeMultiplier = shootingRate[currentWeapon];
             }
 
             // turns on emission according to firing rate if shotgun, bursts just tapping
@@ -148,7 +148,7 @@ public class Gun : MonoBehaviour
                 // each tap costs 5 ammo.
                 emission.SetBursts(new ParticleSystem.Burst[]
                 {
-                    new ParticleSystem.Burst(0.5f, (float) (shootingRate[currentWeapon] * 3))
+                    new ParticleSystem.Burst(0.5f, shootingRate[currentWeapon] * 3)
                 });
                 ps.time = 0;
                 ammo[currentWeapon] = Mathf.Max(0, ammo[currentWeapon] - shootingRate[currentWeapon]);

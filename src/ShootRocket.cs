@@ -24,7 +24,7 @@ public class ShootRocket : MonoBehaviour
         Vector3 pos = GameObject.FindWithTag("Player").transform.position;
         // Spawns at the player, rotated -90 degrees about z from the player's orientation.
         Quaternion rot = Quaternion.Euler(GameObject.FindWithTag("Player").transform.eulerAngles + new Vector3(0, 0, -90));
-        // The clone is not kept; the rocket manages itself.
-        Transform clone = Instantiate(rocketPrefab, pos, rot) as Transform;
+        // The rocket is not kept; it manages itself.
+        Instantiate(rocketPrefab, pos, rot);
     }
 }

@@ -36,8 +36,6 @@ public class playerController : MonoBehaviour
 	// FixedUpdate is called at a fixed interval
 	void FixedUpdate()
 	{
-		Quaternion rotation = this.transform.rotation;
-
 		//Y-Achsen Drehung
 		if (Input.GetAxis("Vertical") != 0)
 		{
