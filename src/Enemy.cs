@@ -30,7 +30,7 @@ public class Enemy : MonoBehaviour
         if (Vector3.Distance(target.position, this.transform.position) < 5 && fly)
         {
             fly = false;
-            targetPosition = target.position + new Vector3(-30, topdown * 20, 0);;
+            targetPosition = target.position + new Vector3(-30, topdown * 20, 0);
         }
         else if (fly)
         {

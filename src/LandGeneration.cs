@@ -214,8 +214,8 @@ public class LandGeneration : MonoBehaviour
     /// <summary>
     /// Returns the next tile name for the given current tile.
     /// </summary>
-    private string Landmass(string intron) {
-        switch (intron)
+    private string Landmass(string platte) {
+        switch (platte)
         {
             case "Flatlands":
                 return Flatlands[Random.Range(0, Flatlands.Length)];
